@@ -91,7 +91,7 @@ public partial class MainViewModel : ObservableObject
         StatusText = "Sebességteszt fut…";
         try
         {
-            var r = await _speed.RunAsync();
+            var r = await _speed.RunAsync(default);
             // Kept so that later refreshes can re-add this tile, since periodic snapshots do not
             // carry it.
             _lastSpeed = r;
@@ -169,14 +169,14 @@ public partial class MainViewModel : ObservableObject
         HeroText = snap.Overall switch
         {
             Severity.Ok => "Minden rendben",
-            Severity.Warn => "Figyelmeztetés — részletek lent",
+            Severity.Warning => "Figyelmeztetés — részletek lent",
             Severity.Error => "Kapcsolati hiba — nézd meg a jelölt csempét",
             _ => "Nem elérhető",
         };
         HeroBrush = new SolidColorBrush(Color.Parse(snap.Overall switch
         {
             Severity.Ok => "#00edae",
-            Severity.Warn => "#ffc107",
+            Severity.Warning => "#ffc107",
             Severity.Error => "#dc3545",
             _ => "#adb5bd",
         }));

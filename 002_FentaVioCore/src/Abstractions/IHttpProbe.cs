@@ -1,5 +1,13 @@
 namespace FentaVio.Core.Abstractions;
 
+public interface IHttpProbe
+{
+    /// <summary>
+    /// Issues a single GET to url and reports it as HttpProbeResult.
+    /// </summary>
+    Task<HttpProbeResult> GetAsync(string url, CancellationToken ct);
+}
+
 /// <summary>Egy HTTP(S)-GET eredménye.</summary>
 public sealed record HttpProbeResult(bool Ok, int? StatusCode, TimeSpan Elapsed, string? Error);
 

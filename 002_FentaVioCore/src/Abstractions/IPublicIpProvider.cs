@@ -5,5 +5,5 @@ public interface IPublicIpProvider
     /// <summary>
     /// Looks up the public egress address and its country.
     /// </summary>
-    Task<PublicIpInfo> GetAsync(CancellationToken ct);
+    Task<PublicIpInfo?> GetAsync(CancellationToken ct);
 }

@@ -1,4 +1,4 @@
 namespace FentaVio.Core.Abstractions;
 
 /// <summary>Public egress address and its country.</summary>
-public sealed record PublicIpInfo(string Ip, string Country, string CountryCode);
+public sealed record PublicIpInfo(string? Ip, string? Country, string? CountryCode);
