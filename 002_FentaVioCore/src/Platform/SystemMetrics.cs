@@ -35,6 +35,7 @@ public sealed class SystemMetrics : ISystemMetrics
         {
             try { total += p.TotalProcessorTime; }
             catch { /* a processzek egy része nem lekérdezhető */ }
+            finally { p.Dispose(); }
         }
         return total;
     }
