@@ -31,15 +31,9 @@ public class WindowJobsTests
 
         Assert.Equal(new[] { "Calriria", "Internet", "Késleltetés", "DNS", "CPU / RAM", "Nyomtató", "Operációs rendszer", "Kapcsolat" },
             vm.Tiles.Select(t => t.Title));
-        var overall = new StatusSnapshot(vm.Tiles.Select(t => new CheckResult(t.Key, t.Severity, t.Value)).ToList(), default).Overall;
-        var expected = overall switch
-        {
-            Severity.Ok => "Minden rendben",
-            Severity.Warning => "Figyelmeztetés — részletek lent",
-            Severity.Error => "Kapcsolati hiba — nézd meg a jelölt csempét",
-            _ => "Nem elérhető",
-        };
-        Assert.Equal(expected, vm.HeroText);
+        // backend nélkül a bejelentkező szolgáltatás elérhetetlen, így az összesítés hiba
+        Assert.Equal(Severity.Error, vm.Tiles[0].Severity);
+        Assert.Equal("Kapcsolati hiba — nézd meg a jelölt csempét", vm.HeroText);
         Assert.StartsWith("Utolsó ellenőrzés: ", vm.LastCheckedText);
         Assert.False(vm.IsBusy);
     }
