@@ -14,5 +14,5 @@ public sealed record HttpProbeResult(bool Ok, int? StatusCode, TimeSpan Elapsed,
 /// <summary>Egy TCP-kapcsolat eredménye (pl. 443, 3389).</summary>
 public sealed record TcpProbeResult(bool Connected, TimeSpan Elapsed);
 
-/// <summary>DNS-feloldás eredménye (US 11).</summary>
+/// <summary>DNS-feloldás eredménye.</summary>
 public sealed record DnsProbeResult(bool Resolved, TimeSpan Elapsed, int AddressCount);

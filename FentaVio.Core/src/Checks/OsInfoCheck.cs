@@ -3,7 +3,7 @@ using FentaVio.Core.Model;
 
 namespace FentaVio.Core.Checks;
 
-/// <summary>Operációs rendszer tesztpont (US 7).</summary>
+/// <summary>Operációs rendszer tesztpont.</summary>
 public sealed class OsInfoCheck(IOsInfoProvider provider) : IDiagnosticCheck
 {
     public string Key => "os";

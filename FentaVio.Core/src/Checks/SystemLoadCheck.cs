@@ -3,7 +3,7 @@ using FentaVio.Core.Model;
 
 namespace FentaVio.Core.Checks;
 
-/// <summary>US 12: CPU és memória terhelése.</summary>
+/// <summary>CPU és memória terhelése.</summary>
 public sealed class SystemLoadCheck(ISystemMetrics metrics) : IDiagnosticCheck
 {
     public string Key => "system";
