@@ -3,16 +3,16 @@ namespace FentaVio.Core;
 /// <summary>Performance thresholds. Both latency and speed use GREEN / YELLOW / RED.</summary>
 internal static class Thresholds
 {
-    /// <summary>Latency at or below this is good (GREEN).</summary>
+    /// <summary>Latency below this is good (GREEN).</summary>
     public const double LatencyOkMs = 60;
 
-    /// <summary>Latency above this is bad (RED); in between is WARN (YELLOW).</summary>
+    /// <summary>Latency at or above this is bad (RED); in between is WARN (YELLOW).</summary>
     public const double LatencyWarnMs = 150;
 
-    /// <summary>Host CPU / memory use at or below this is good (GREEN).</summary>
+    /// <summary>Host CPU / memory use below this is good (GREEN).</summary>
     public const double SystemOkPercent = 85;
 
-    /// <summary>Host CPU / memory use at or below this is WARN (YELLOW); above is bad (RED).</summary>
+    /// <summary>Host CPU / memory use below this is WARN (YELLOW); at or above is bad (RED).</summary>
     public const double SystemWarnPercent = 95;
 
     /// <summary>Speed at or above this is good (GREEN).</summary>

@@ -24,7 +24,7 @@ public sealed class LatencyCheck(ITcpProbe tcp) : IDiagnosticCheck
         {
             // Each of the five samples gets its own two-second timeout, so a dead gateway can take
             // about ten seconds.
-            var r = await tcp.ConnectAsync("login.remote-workplace.example", 443, Timeout, ct);
+            var r = await tcp.ConnectAsync("login.remote-workplace.example", Endpoints.HttpsPort, Timeout, ct);
             if (r.Connected) samples.Add(r.Elapsed.TotalMilliseconds);
             else fail++;
         }
@@ -42,10 +42,10 @@ public sealed class LatencyCheck(ITcpProbe tcp) : IDiagnosticCheck
         // give an average of 50 and a jitter of 10.
         var jitter = StdDev(samples, avg);
 
-        var rdp = await tcp.ConnectAsync("login.remote-workplace.example", 3389, Timeout, ct);
+        var rdp = await tcp.ConnectAsync("login.remote-workplace.example", Endpoints.RdpPort, Timeout, ct);
 
         // Below 60 ms is Ok, from 60 up to 150 ms is Warning, and 150 ms or more is Error.
-        var sev = avg < 60 ? Severity.Ok : avg < 150 ? Severity.Warning : Severity.Error;
+        var sev = avg < Thresholds.LatencyOkMs ? Severity.Ok : avg < Thresholds.LatencyWarnMs ? Severity.Warning : Severity.Error;
         string? sub = null;
         if (!rdp.Connected)
         {

@@ -14,7 +14,7 @@ public sealed class SpeedCheck(ISpeedTestClient client) : IDiagnosticCheck
         var s = await client.MeasureAsync(ct);
         // Only download speed counts: 25 Mbps or more is Ok, from 5 to 25 is Warning, below 5 is
         // Error.
-        var sev = s.DownMbps >= 25 ? Severity.Ok : s.DownMbps >= 5 ? Severity.Warning : Severity.Error;
+        var sev = s.DownMbps >= Thresholds.SpeedOkMbps ? Severity.Ok : s.DownMbps >= Thresholds.SpeedWarnMbps ? Severity.Warning : Severity.Error;
         return new CheckResult(Key, sev, $"{s.DownMbps:F0}/{s.UpMbps:F0} Mbps");
     }
 }
