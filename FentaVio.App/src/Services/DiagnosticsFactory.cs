@@ -23,10 +23,10 @@ public static class DiagnosticsFactory
             : new MacPrinterProbe();
         // An assembly with no version number reports 1.0.0.
         var appVersion = typeof(DiagnosticsFactory).Assembly.GetName().Version?.ToString() ?? "1.0.0";
-        var http0 = new HttpProbe(http);
+        var httpProbe = new HttpProbe(http);
         var checks = new IDiagnosticCheck[]
         {
-            new ServiceCheck(http0), new InternetCheck(http0), new LatencyCheck(new TcpProbe()),
+            new ServiceCheck(httpProbe), new InternetCheck(httpProbe), new LatencyCheck(new TcpProbe()),
             new DnsCheck(new DnsProbe()), new SystemLoadCheck(new SystemMetrics()),
             new PrinterRedirectionCheck(printerProbe),
             // OS pontos verzió + Calriria-kapcsolat.

@@ -4,14 +4,14 @@ using FentaVio.Core.Model;
 namespace FentaVio.Core.Checks;
 
 /// <summary>Kapcsolat-összegzés: nyilvános IP + összefoglaló sor.</summary>
-public sealed class ConnectionInfoCheck(IPublicIpProvider ip, string machineName, string appVersion) : IDiagnosticCheck
+public sealed class ConnectionInfoCheck(IPublicIpProvider ipProvider, string machineName, string appVersion) : IDiagnosticCheck
 {
     public string Key => "connection";
 
     /// <inheritdoc />
     public async Task<CheckResult> RunAsync(CancellationToken ct)
     {
-        var info = await ip.GetAsync(ct);
+        var info = await ipProvider.GetAsync(ct);
         // A null provider result still yields an Ok result, with a placeholder address instead of
         // failing the check.
         var address = info?.Ip ?? "ismeretlen";
